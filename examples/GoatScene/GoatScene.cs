@@ -63,10 +63,10 @@ public static class GoatScene {
 		pallet.tag = "PalletTag";
 		pallet.layer = 13;
 		pallet.AddComponent<PalletScript>();
-		Box("Barrel", new Vector3(16, 0, 12), new Vector3(1, 1, 1)).AddComponent<ObjectScript>().gameObject.AddComponent<Rigidbody>();
-		Box("Bench", new Vector3(12, 0, 16), new Vector3(2, 1, 1)).AddComponent<ObjectScript>().gameObject.AddComponent<Rigidbody>();
-		Box("Man", new Vector3(6, 0, 14), new Vector3(1, 2, 1)).AddComponent<HumanScript>().gameObject.AddComponent<Rigidbody>();
-		Box("Car", new Vector3(60, 0, 50), new Vector3(2, 1.5f, 4)).AddComponent<ObjectScript>().gameObject.AddComponent<Rigidbody>();
+		Prop<ObjectScript>("Barrel", new Vector3(16, 0, 12), new Vector3(1, 1, 1));
+		Prop<ObjectScript>("Bench", new Vector3(12, 0, 16), new Vector3(2, 1, 1));
+		Prop<HumanScript>("Man", new Vector3(6, 0, 14), new Vector3(1, 2, 1));
+		Prop<ObjectScript>("Car", new Vector3(60, 0, 50), new Vector3(2, 1.5f, 4));
 		
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
@@ -96,6 +96,12 @@ public static class GoatScene {
 		collider.center = new Vector3(0, size.y / 2, 0);
 		collider.size = size;
 		return box;
+	}
+	
+	static void Prop<T>(string name, Vector3 position, Vector3 size) where T : Component, new() {
+		GameObject prop = Box(name, position, size);
+		prop.AddComponent<T>();
+		prop.AddComponent<Rigidbody>();
 	}
 	
 	static GameObject Hidden(string name) {
