@@ -1294,7 +1294,7 @@ public class GoatController : MonoBehaviour {
 			
 			rigidbody.velocity = Vector3.zero;
 			
-			CapsuleCollider _actualCollider = gameObject.GetComponent<CapsuleCollider>() as CapsuleCollider;
+			CapsuleCollider _actualCollider = gameObject.GetComponent<CapsuleCollider>();
 			_actualCollider.radius = 0.95f;
 			
 			if(shadow) {
@@ -1306,7 +1306,7 @@ public class GoatController : MonoBehaviour {
 			
 			Destroy(rigidbody);
 			
-			((Collider) gameObject.GetComponent<CapsuleCollider>()).enabled = false;
+			gameObject.GetComponent<CapsuleCollider>().enabled = false;
 			
 			Camera.main.transform.parent = transform.parent;
 			Camera.main.GetComponent<CameraScript>().SetupForRagdoll(ragdollBack.transform);
@@ -1357,7 +1357,7 @@ public class GoatController : MonoBehaviour {
 			return;
 		}
 		
-		CapsuleCollider _thisCollider = gameObject.GetComponent<CapsuleCollider>() as CapsuleCollider;
+		CapsuleCollider _thisCollider = gameObject.GetComponent<CapsuleCollider>();
 		
 		_thisCollider.center = new Vector3(_thisCollider.center.x, 1.8f, _thisCollider.center.z);
 	}
@@ -1368,7 +1368,7 @@ public class GoatController : MonoBehaviour {
 			return;
 		}
 		
-		CapsuleCollider _thisCollider = gameObject.GetComponent<CapsuleCollider>() as CapsuleCollider;
+		CapsuleCollider _thisCollider = gameObject.GetComponent<CapsuleCollider>();
 		
 		_thisCollider.center = new Vector3(_thisCollider.center.x, 2.3f, _thisCollider.center.z);
 	}
