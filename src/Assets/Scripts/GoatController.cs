@@ -59,7 +59,7 @@ public class GoatController : MonoBehaviour {
 	
 	bool isBiting = false;
 	
-	int cointCount = 0;
+	int coinCount = 0;
 	
 	Vector2 movingVec = Vector2.zero;
 	
@@ -79,7 +79,7 @@ public class GoatController : MonoBehaviour {
 			shadow.SetActive(false);
 		}
 		
-		cointCount = 0;
+		coinCount = 0;
 	}
 	
 	// Use this for initialization
@@ -257,17 +257,17 @@ public class GoatController : MonoBehaviour {
 			return;
 		}
 		
-		Rigidbody _rigit = null;
+		Rigidbody _rigidbody = null;
 		Transform _trans = null;
 		float _dieForce = 100000;
 		
 		if(hasDied) {
-			_rigit = ragdollBack.rigidbody;
+			_rigidbody = ragdollBack.rigidbody;
 			_trans = ragdollBack.transform;
 			
 			_dieForce = 200;
 		} else {
-			_rigit = rigidbody;
+			_rigidbody = rigidbody;
 			_trans = transform;
 		}
 		
@@ -295,18 +295,18 @@ public class GoatController : MonoBehaviour {
 			}
 			
 			_trans.Rotate(0, movingVec.x * Time.deltaTime, 0);
-			_rigit.velocity = direction * movingVec.y * 1.5f;
+			_rigidbody.velocity = direction * movingVec.y * 1.5f;
 		}
 		else if(state == GoatState.kGoatStateExploding) {
-			_rigit.AddExplosionForce(_dieForce, _trans.position, 10);
+			_rigidbody.AddExplosionForce(_dieForce, _trans.position, 10);
 		} else if(state == GoatState.kGoatStateJumpingUp) {
-			_rigit.AddForce(Vector3.up * Time.deltaTime * 40000);
+			_rigidbody.AddForce(Vector3.up * Time.deltaTime * 40000);
 		}
 		
 	
 		if(state == GoatState.kGoatStateJumpingDown && state != GoatState.kGoatStateExploding && state != GoatState.kGoatStateExplodingDown) {
 			
-			_rigit.AddForce(Vector3.down * Time.deltaTime * 50000);
+			_rigidbody.AddForce(Vector3.down * Time.deltaTime * 50000);
 		}
 		
 		if(transform.position.y > -1) {
@@ -316,7 +316,7 @@ public class GoatController : MonoBehaviour {
 				if(state != GoatState.kGoatStateJumpingUp && state != GoatState.kGoatStateJumpingDown) {
 					if(IsGrounded() == false) {
 						// Apply fake gravity
-						_rigit.AddForce(Vector3.down * Time.deltaTime * 500000);
+						_rigidbody.AddForce(Vector3.down * Time.deltaTime * 500000);
 						return;
 					}
 				}
@@ -330,7 +330,7 @@ public class GoatController : MonoBehaviour {
 				if(state != GoatState.kGoatStateJumpingUp && state != GoatState.kGoatStateJumpingDown) {
 					if(IsGrounded() == false) {
 						// Apply fake gravity
-						_rigit.AddForce(Vector3.down * Time.deltaTime * 500000);
+						_rigidbody.AddForce(Vector3.down * Time.deltaTime * 500000);
 						return;
 					}
 				}
@@ -338,9 +338,9 @@ public class GoatController : MonoBehaviour {
 		}
 		
 		if(state == GoatState.kGoatStateExplodingDown) {
-			_rigit.AddForce(Vector3.down * Time.deltaTime * 50000);
+			_rigidbody.AddForce(Vector3.down * Time.deltaTime * 50000);
 		} else if(state == GoatState.kGoatStateAttack) {
-			_rigit.velocity = Vector3.zero;
+			_rigidbody.velocity = Vector3.zero;
 		}
 	}
 	
@@ -686,14 +686,14 @@ public class GoatController : MonoBehaviour {
 		} else if(name.Contains("GoldCoin")) {
 			
 			_score = 1;
-			cointCount++;
-			_name = cointCount + " of 5 " + "Gold Coins Found";
+			coinCount++;
+			_name = coinCount + " of 5 " + "Gold Coins Found";
 			
 			SoundManager.SharedController().PlayWoodSound();
 			
 			effect = lightEffect;
 
-			if(cointCount == 5) {
+			if(coinCount == 5) {
 				
 				if(Controller.SharedController()) {
 				
